@@ -1,0 +1,288 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using Microsoft.Win32;
+using Providers.HaspAPI;
+using Providers.Localization;
+
+namespace LicenceManager.UserControls
+{
+    /// <summary>
+    /// H2H key transfer tab – implements the Host-to-Host process.
+    /// Step 1: generate an identification file (.id) on this machine
+    /// Step 2: generate a transfer file (.h2h) from an .id file
+    /// Step 3: apply a received .h2h file on this machine
+    /// </summary>
+    public partial class KeyTransferTab : UserControl, INotifyPropertyChanged, ITabControl
+    {
+        // Step-level status messages
+        public class StepMessage : INotifyPropertyChanged
+        {
+            private string _text = string.Empty;
+            private bool _isError;
+
+            public string Text { get => _text; private set { _text = value; NotifyPropertyChanged(); } }
+            /// <summary>
+            /// Looks the brush up on every read, so an application-level ErrorColor or SuccessColor
+            /// must exist or the text falls back to the default foreground.
+            /// </summary>
+            public Brush Color => Application.Current.Resources[_isError ? "ErrorColor" : "SuccessColor"] as Brush;
+
+            /// <summary>
+            /// Color is announced before Text so the binding picks up the new brush by the time the
+            /// new text is shown.
+            /// </summary>
+            public void Set(string text, bool isError)
+            {
+                _isError = isError;
+                NotifyPropertyChanged(nameof(Color));
+                Text = text;
+            }
+
+            public event PropertyChangedEventHandler PropertyChanged;
+            private void NotifyPropertyChanged([CallerMemberName] string propertyName = "") =>
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        public StepMessage Step1Message { get; } = new StepMessage();
+        public StepMessage Step2Message { get; } = new StepMessage();
+        public StepMessage Step3Message { get; } = new StepMessage();
+
+        public KeyTransferTab()
+        {
+            InitializeComponent();
+            // The tab binds to itself, so every property the XAML reads lives on this class.
+            DataContext = this;
+        }
+
+        public MainWindow MainWindow { get; set; }
+
+        private void OpenProcedure_Click(object sender, RoutedEventArgs e)
+        {
+            // Falls back to the English link when no entry exists for the current language.
+            string url = System.Configuration.ConfigurationManager.AppSettings[
+                "KeyTransferProcedureUrl_" + LocalizationProvider.GetCurrentLanguage()]
+                ?? System.Configuration.ConfigurationManager.AppSettings["KeyTransferProcedureUrl_en"];
+            Utils.ProcessHelper.OpenInShell(url);
+        }
+
+        // ---- Step 1: Generate Identification (.id) from this machine ----
+
+        private void GenerateRecipientFile_Click(object sender, RoutedEventArgs e)
+        {
+            var dlg = new SaveFileDialog
+            {
+                Filter = "Identification file (*.id)|*.id",
+                FileName = Environment.MachineName + ".id"
+            };
+            // The dialog comes first, so a cancelled save never touches the licence service.
+            if (dlg.ShowDialog() != true) return;
+
+            string idContent = new HaspProvider().GenerateRecipientInfo(out string error);
+            // An empty result counts as failure; the service's error text goes on a second line of
+            // the message.
+            if (string.IsNullOrEmpty(idContent))
+            {
+                Step1Message.Set(LocalizationProvider.Get("KeyTransferRecipientGenerateFailed") + Environment.NewLine + error, isError: true);
+                return;
+            }
+
+            try
+            {
+                File.WriteAllText(dlg.FileName, idContent);
+                Step1Message.Set(LocalizationProvider.Get("KeyTransferRecipientGenerated"), isError: false);
+            }
+            catch (Exception ex)
+            {
+                Step1Message.Set(LocalizationProvider.Get("KeyTransferRecipientGenerateFailed") + Environment.NewLine + ex.Message, isError: true);
+            }
+        }
+
+        // ---- Step 2: Generate .h2h Transfer from the .id file ----
+
+        private string _keyIdToSend = string.Empty;
+        private string _recipientFile = string.Empty;
+
+        /// <summary>Key ID (hex) of the license being transferred.</summary>
+        public string KeyIdToSend
+        {
+            get => _keyIdToSend;
+            set
+            {
+                _keyIdToSend = value;
+                NotifyPropertyChanged(nameof(KeyIdToSend));
+                NotifyPropertyChanged(nameof(IsGenerateH2HEnabled));
+            }
+        }
+
+        /// <summary>Path to the .id file generated by the customer (Step 1).</summary>
+        public string RecipientFile
+        {
+            get => _recipientFile;
+            set
+            {
+                _recipientFile = value;
+                NotifyPropertyChanged(nameof(RecipientFile));
+                NotifyPropertyChanged(nameof(IsGenerateH2HEnabled));
+            }
+        }
+
+        /// <summary>
+        /// The file check ignores case, so "PC.ID" also enables the button.
+        /// </summary>
+        public bool IsGenerateH2HEnabled =>
+            !string.IsNullOrWhiteSpace(_keyIdToSend) &&
+            !string.IsNullOrWhiteSpace(_recipientFile) &&
+            _recipientFile.ToLower().EndsWith(".id");
+
+        private void BrowseRecipient_Click(object sender, RoutedEventArgs e)
+        {
+            var dlg = new OpenFileDialog { Filter = "Identification file (*.id)|*.id" };
+            if (dlg.ShowDialog() != true) return;
+            RecipientFile = dlg.FileName;
+        }
+
+        private void GenerateH2H_Click(object sender, RoutedEventArgs e)
+        {
+            // Guards against a click arriving after the inputs changed but before the binding
+            // disabled the button.
+            if (!IsGenerateH2HEnabled) return;
+
+            string recipientContent;
+            try
+            {
+                // The identification file is read before the save dialog, so an unreadable file is
+                // reported without asking for an output path.
+                recipientContent = File.ReadAllText(_recipientFile);
+            }
+            catch (Exception ex)
+            {
+                Step2Message.Set(LocalizationProvider.Get("KeyTransferH2HGenerateFailed") + Environment.NewLine + ex.Message, isError: true);
+                return;
+            }
+
+            var dlg = new SaveFileDialog
+            {
+                Filter = "Transfer file (*.h2h)|*.h2h",
+                FileName = _keyIdToSend.Trim() + ".h2h"
+            };
+            if (dlg.ShowDialog() != true) return;
+
+            // Rehost runs only after the user picks an output path, so a cancelled dialog produces
+            // no transfer.
+            string h2hContent = new HaspProvider().Rehost(_keyIdToSend.Trim(), recipientContent, out string error);
+            if (string.IsNullOrEmpty(h2hContent))
+            {
+                Step2Message.Set(LocalizationProvider.Get("KeyTransferH2HGenerateFailed") + Environment.NewLine + error, isError: true);
+                return;
+            }
+
+            try
+            {
+                File.WriteAllText(dlg.FileName, h2hContent);
+                Step2Message.Set(LocalizationProvider.Get("KeyTransferH2HGenerated"), isError: false);
+            }
+            catch (Exception ex)
+            {
+                // Fallback: save to Desktop
+                try
+                {
+                    // A timestamped name such as "1234_20240101_093000.h2h" keeps earlier fallback
+                    // files from being overwritten.
+                    string desktop = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
+                                                  $"{_keyIdToSend.Trim()}_{DateTime.Now:yyyyMMdd_HHmmss}.h2h");
+                    File.WriteAllText(desktop, h2hContent);
+                    // Still shown as an error, because the file is not where the user asked; the
+                    // message gives the original error and the Desktop path.
+                    Step2Message.Set(string.Format(LocalizationProvider.Get("KeyTransferH2HSaveFallback"), ex.Message, desktop), isError: true);
+                }
+                catch
+                {
+                    Step2Message.Set(LocalizationProvider.Get("KeyTransferH2HSaveFailed"), isError: true);
+                }
+            }
+            // Runs even when both writes failed, since Rehost has already been called.
+            MainWindow?.ReloadListingAndUpdateStatus();
+        }
+
+        // ---- Step 3: Apply received .h2h to this machine ----
+
+        private string _h2hFile = string.Empty;
+
+        /// <summary>Path to the received .h2h file.</summary>
+        public string H2HFile
+        {
+            get => _h2hFile;
+            set
+            {
+                _h2hFile = value;
+                NotifyPropertyChanged(nameof(H2HFile));
+                NotifyPropertyChanged(nameof(IsApplyH2HEnabled));
+            }
+        }
+
+        public bool IsApplyH2HEnabled =>
+            !string.IsNullOrWhiteSpace(_h2hFile) && _h2hFile.ToLower().EndsWith(".h2h");
+
+        private void BrowseH2H_Click(object sender, RoutedEventArgs e)
+        {
+            var dlg = new OpenFileDialog { Filter = "Transfer file (*.h2h)|*.h2h" };
+            if (dlg.ShowDialog() != true) return;
+            H2HFile = dlg.FileName;
+        }
+
+        private void ApplyH2H_Click(object sender, RoutedEventArgs e)
+        {
+            // Same guard as step 2: the extension check is repeated in case the button state lags
+            // behind the text box.
+            if (!IsApplyH2HEnabled) return;
+
+            var hasp = new HaspProvider();
+            try
+            {
+                string h2hContent = File.ReadAllText(_h2hFile);
+                // Both a false result and an exception end in the same failure message, with
+                // either the service error or the exception text.
+                bool success = hasp.ApplyLicence(h2hContent, out string error);
+                if (!success)
+                {
+                    Step3Message.Set(LocalizationProvider.Get("KeyTransferH2HApplyFailed") + Environment.NewLine + error, isError: true);
+                }
+                else
+                {
+                    Step3Message.Set(LocalizationProvider.Get("KeyTransferH2HApplied"), isError: false);
+                    // The listing is reloaded only after a successful apply.
+                    MainWindow?.ReloadListingAndUpdateStatus();
+                }
+            }
+            catch (Exception ex)
+            {
+                Step3Message.Set(LocalizationProvider.Get("KeyTransferH2HApplyFailed") + Environment.NewLine + ex.Message, isError: true);
+            }
+        }
+
+        /// <summary>
+        /// Re-announces every bound value so the view re-reads them, for example when the tab is
+        /// shown again.
+        /// </summary>
+        public void Refresh()
+        {
+            NotifyPropertyChanged(nameof(KeyIdToSend));
+            NotifyPropertyChanged(nameof(RecipientFile));
+            NotifyPropertyChanged(nameof(IsGenerateH2HEnabled));
+            NotifyPropertyChanged(nameof(H2HFile));
+            NotifyPropertyChanged(nameof(IsApplyH2HEnabled));
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+        private void NotifyPropertyChanged([CallerMemberName] string propertyName = "")
+        {
+            if (PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Text.Json.Serialization;
+
+namespace Providers.Entities
+{
+    /// <summary>
+    /// TotalRegisteredQuantity reads as 0 when missing, and the list stays null.
+    /// </summary>
+    public class VariantProducts
+    {
+        [JsonPropertyName("totalRegisteredQuantity")]
+        public int TotalRegisteredQuantity { get; set; }
+
+        [JsonPropertyName("variantProduct")]
+        public List<VariantProduct> VariantProductList { get; set; }
+    }
+}
