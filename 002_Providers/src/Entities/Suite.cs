@@ -1,0 +1,9 @@
+namespace Providers.Entities
+{
+    /// <summary>
+    /// Suite of an item; no field of it is read.
+    /// </summary>
+    public class Suite
+    {
+    }
+}
