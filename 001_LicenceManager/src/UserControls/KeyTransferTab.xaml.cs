@@ -82,7 +82,7 @@ namespace LicenceManager.UserControls
             // The dialog comes first, so a cancelled save never touches the licence service.
             if (dlg.ShowDialog() != true) return;
 
-            string idContent = new HaspProvider().GenerateRecipientInfo(out string error);
+            string idContent = new HaspProviderV2().GenerateRecipientInfo(out string error);
             // An empty result counts as failure; the service's error text goes on a second line of
             // the message.
             if (string.IsNullOrEmpty(idContent))
@@ -174,7 +174,7 @@ namespace LicenceManager.UserControls
 
             // Rehost runs only after the user picks an output path, so a cancelled dialog produces
             // no transfer.
-            string h2hContent = new HaspProvider().Rehost(_keyIdToSend.Trim(), recipientContent, out string error);
+            string h2hContent = new HaspProviderV2().Rehost(_keyIdToSend.Trim(), recipientContent, out string error);
             if (string.IsNullOrEmpty(h2hContent))
             {
                 Step2Message.Set(LocalizationProvider.Get("KeyTransferH2HGenerateFailed") + Environment.NewLine + error, isError: true);
@@ -241,13 +241,13 @@ namespace LicenceManager.UserControls
             // behind the text box.
             if (!IsApplyH2HEnabled) return;
 
-            var hasp = new HaspProvider();
+            var hasp = new HaspProviderV2();
             try
             {
                 string h2hContent = File.ReadAllText(_h2hFile);
                 // Both a false result and an exception end in the same failure message, with
                 // either the service error or the exception text.
-                bool success = hasp.ApplyLicence(h2hContent, out string error);
+                bool success = hasp.ActivateV2C(h2hContent, out string error);
                 if (!success)
                 {
                     Step3Message.Set(LocalizationProvider.Get("KeyTransferH2HApplyFailed") + Environment.NewLine + error, isError: true);

@@ -231,6 +231,7 @@ namespace LicenceManager.UserControls
                             LDKVersionNotOkStr = Providers.Localization.LocalizationProvider.Get("LDKAvailableAtAddress");
                         else
                             LDKVersionNotOkStr = "";
+                        ShowLDKVersionNotOkStr = !IsLDKVersionInstalledOk;
                     }
                 }
                 else
@@ -242,6 +243,7 @@ namespace LicenceManager.UserControls
                     _ldkVersion = string.Empty;
                     _recommendedVersion = string.Empty;
                     LDKVersionNotOkStr = "";
+                    ShowLDKVersionNotOkStr = false;
                     // A result of "-1" means the LDK was not found. In that case the port, address
                     // and library checks are skipped, and their fields keep whatever the last full
                     // run left.

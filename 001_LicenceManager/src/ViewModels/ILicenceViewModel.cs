@@ -1,0 +1,10 @@
+namespace LicenceManager.ViewModels
+{
+    /// <summary>
+    /// One licence of the listing.
+    /// </summary>
+    public interface ILicenceViewModel
+    {
+        void ApplyUpdate();
+    }
+}
