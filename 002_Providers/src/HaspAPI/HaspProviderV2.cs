@@ -93,9 +93,7 @@ namespace Providers.HaspAPI
         public bool ActivateV2C(string v2cFile, out string error)
         {
             string acknowledge = null;
-            HaspStatus status = Hasp.Update(v2cFile, ref acknowledge);
-            error = status == HaspStatus.StatusOk ? string.Empty : status.ToString();
-            return status == HaspStatus.StatusOk;
+            return IsOk(Hasp.Update(v2cFile, ref acknowledge), out error);
         }
 
         /// <summary>
@@ -109,9 +107,7 @@ namespace Providers.HaspAPI
         public string Rehost(string keyId, string recipientContent, out string error)
         {
             string info = null;
-            HaspStatus status = Hasp.Transfer("<rehost/>", KeyScope(keyId), vendorCode, recipientContent, ref info);
-            error = status == HaspStatus.StatusOk ? string.Empty : status.ToString();
-            return status == HaspStatus.StatusOk ? info : null;
+            return IsOk(Hasp.Transfer("<rehost/>", KeyScope(keyId), vendorCode, recipientContent, ref info), out error) ? info : null;
         }
 
         public bool ActivateKey(string key, out string error)
@@ -185,9 +181,13 @@ namespace Providers.HaspAPI
         private static string GetInfo(string scope, string format, out string error)
         {
             string info = null;
-            HaspStatus status = Hasp.GetInfo(scope, format, vendorCode, ref info);
+            return IsOk(Hasp.GetInfo(scope, format, vendorCode, ref info), out error) ? info : null;
+        }
+
+        private static bool IsOk(HaspStatus status, out string error)
+        {
             error = status == HaspStatus.StatusOk ? string.Empty : status.ToString();
-            return status == HaspStatus.StatusOk ? info : null;
+            return status == HaspStatus.StatusOk;
         }
 
         private static string KeyScope(string keyId) => new XElement("haspscope", new XElement("hasp", new XAttribute("id", keyId))).ToString();
