@@ -117,16 +117,15 @@ namespace Ems
 
         private (int, string) FetchUpdates(string body)
         {
-            XElement c2v;
+            XElement c2v = null;
             try
             {
                 c2v = XElement.Parse(body);
             }
             catch (XmlException)
             {
-                return (400, Error(InvalidRequest, "The body is no C2V"));
             }
-            if (c2v.Name != "c2v")
+            if (c2v?.Name != "c2v")
             {
                 return (400, Error(InvalidRequest, "The body is no C2V"));
             }

@@ -32,13 +32,18 @@ namespace SafeNet.Sentinel
             try
             {
                 XElement request = XElement.Parse(format);
+                if (request.Name != "admin")
+                {
+                    info = $"No {request.Name} request can be answered";
+                    return AdminStatus.InvalidRequest;
+                }
                 var response = new XElement("admin_response");
                 foreach (XElement asked in request.Elements())
                 {
                     XElement held = state.Root.Element(asked.Name);
-                    if (request.Name != "admin" || held == null)
+                    if (held == null)
                     {
-                        info = $"No {asked.Name} in an {request.Name} request can be answered";
+                        info = $"No {asked.Name} can be answered";
                         return AdminStatus.InvalidRequest;
                     }
                     response.Add(held);
