@@ -173,7 +173,7 @@ namespace Providers.HaspAPI
                 url.AppendPathSegment("activations", false).AppendPathSegment("bulkActivate", false);
 
                 // BASIC Auth via eId :
-                IFlurlRequest urlEffective = url.WithBasicAuth("eId", entitlementId);
+                IFlurlRequest urlEffective = url.WithBasicAuth("eId", entitlementId.Trim());
                 urlEffective.Settings.JsonSerializer = new DefaultJsonSerializer(options);
                 var response = await urlEffective.PostJsonAsync(rraobject, HttpCompletionOption.ResponseContentRead).ReceiveJson<ActivationsRoot>();
                 // Only the first license key of the first activation is returned. An empty array
@@ -227,8 +227,7 @@ namespace Providers.HaspAPI
             if(string.IsNullOrEmpty(entitlementId)) { throw new ArgumentNullException(nameof(entitlementId)); }
             Url url = new Url(serverUrl);
             IFlurlRequest urlEffective = url.WithBasicAuth("eId", entitlementId.Trim());
-            // The path segment uses the untrimmed id, while basic auth above uses the trimmed one.
-            urlEffective.AppendPathSegment("entitlements", false).AppendPathSegment("eId=" + entitlementId, false);
+            urlEffective.AppendPathSegment("entitlements", false).AppendPathSegment("eId=" + entitlementId.Trim(), false);
             var response = await urlEffective.GetAsync(HttpCompletionOption.ResponseContentRead);
             var responseString = await response.ResponseMessage.Content.ReadAsStringAsync();
             using (JsonDocument doc = JsonDocument.Parse(responseString))
