@@ -66,8 +66,8 @@ namespace LicenceManager.UserControls
 
         public ICommand AddSolnerexAddressCommand => _addSolnerexAddressCommand ?? (_addSolnerexAddressCommand = new RelayCommand(() =>
         {
-            // The worker only stores the outcome. Only the two AddSolnerexAddress* properties are
-            // notified, and only when the worker completes.
+            // The worker only stores the outcome. The two AddSolnerexAddress* properties are
+            // notified when the worker completes, which then runs the diagnostic.
             var bw = new BackgroundWorker();
             bw.DoWork += (x, y) =>
             {
@@ -94,12 +94,10 @@ namespace LicenceManager.UserControls
                     MainWindow.IsLoading = false;
                 NotifyPropertyChanged(nameof(AddSolnerexAddressErrorMessage));
                 NotifyPropertyChanged(nameof(ShowAddSolnerexAdressErrorMessage));
+                // The address is checked again once it has been added, and the add error stays.
+                RunDiagnostic();
             };
             bw.RunWorkerAsync();
-
-            // This starts its own worker without waiting for the one above, so the two run at the
-            // same time.
-            RunDiagnostic();
         }));
 
         public bool HasRunDiagnostic { get; private set; }
@@ -123,7 +121,7 @@ namespace LicenceManager.UserControls
         /// </summary>
         public string LDKDownloadLink => ConfigurationManager.AppSettings["RunTimeUrl"];
 
-        public string SolnerexWebPageLicence => " https://www.licensing-vendor.example/logiciels/faqs/home/licenses";
+        public string SolnerexWebPageLicence => "https://www.licensing-vendor.example/logiciels/faqs/home/licenses";
 
         public bool ShowLDKVersionNotOkStr { get; private set; }
 
@@ -192,6 +190,9 @@ namespace LicenceManager.UserControls
 
         private void RunDiagnosticButton_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            // This hides any error left by the add-address command before the address is
+            // checked again.
+            ShowAddSolnerexAdressErrorMessage = false;
             RunDiagnostic();
         }
 
@@ -279,7 +280,7 @@ namespace LicenceManager.UserControls
                 }
 
                 // The server address comes from the EMSUrl app setting.
-                var port8443Opened = haspProvider.CheckPortOpen(ConfigurationManager.AppSettings["EMSUrl"], 443);
+                var port8443Opened = haspProvider.CheckPortOpen(ConfigurationManager.AppSettings["EMSUrl"], 8443);
                 IsPort8443Opened = port8443Opened.Result;
                 if (port8443Opened.IsSuccess)
                 {
@@ -299,9 +300,6 @@ namespace LicenceManager.UserControls
                     _showPort8443Opened = false;
                 }
 
-                // This hides any error left by the add-address command before the address is
-                // checked again.
-                ShowAddSolnerexAdressErrorMessage = false;
                 // Get the EMS Solnerex Adress configuration
                 SolnerexAdressOk = haspProvider.CheckEMSUrl(out string solnerexAdressError);
                 if (string.IsNullOrEmpty(solnerexAdressError))
