@@ -209,8 +209,8 @@ namespace LicenceManager.UserControls
             {
                 var haspProvider = new Providers.HaspAPI.HaspProviderV2();
 
-                var ldkVersionInstalled = haspProvider.GetLDKVersion(out string ldkVersionnInstallationError);
-                if (string.IsNullOrEmpty(ldkVersionnInstallationError))
+                var ldkVersionInstalled = haspProvider.GetLDKVersion(out string ldkVersionInstallationError);
+                if (string.IsNullOrEmpty(ldkVersionInstallationError))
                 {
                     // The LDKVersion setting is the minimum required version. Version compares
                     // each part as a number, so 8.21 counts as newer than 8.3.
@@ -237,7 +237,7 @@ namespace LicenceManager.UserControls
                 }
                 else
                 {
-                    LDKVersionErrorMessage = ldkVersionnInstallationError;
+                    LDKVersionErrorMessage = ldkVersionInstallationError;
                     _showLDKVersionErrorMessage = true;
                     IsLDKVersionInstalledOk = false;
                     _showLDKVersionStr = false;

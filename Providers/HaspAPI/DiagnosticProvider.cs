@@ -33,16 +33,16 @@ namespace Providers.HaspAPI
             error = string.Empty;
             try
             {
-                SafeNet.Sentinel.AdminStatus retval = new SafeNet.Sentinel.AdminStatus();
+                SafeNet.Sentinel.AdminStatus retval;
                 string outputXML = "";
 
                 // Each method opens its own admin connection; nothing is shared or kept between
                 // calls.
-                SafeNet.Sentinel.AdminApi aa = new SafeNet.Sentinel.AdminApi("localhost", 1947, "");
+                SafeNet.Sentinel.AdminApi adminApi = new SafeNet.Sentinel.AdminApi("localhost", 1947, "");
 
                 // The connect status is overwritten by adminSet below, so a failed connect shows
                 // up only as the adminSet status.
-                retval = aa.connect();
+                retval = adminApi.connect();
 
                 // addressEMS is concatenated into the XML unescaped. The writeconfig element asks
                 // the licence manager to persist the setting.
@@ -52,7 +52,7 @@ namespace Providers.HaspAPI
                     "</config>";
 
 
-                retval = aa.adminSet(configXML, ref outputXML);
+                retval = adminApi.adminSet(configXML, ref outputXML);
 
                 if (retval != SafeNet.Sentinel.AdminStatus.StatusOk)
                 {
@@ -76,20 +76,20 @@ namespace Providers.HaspAPI
             error = string.Empty;
             try
             {
-                SafeNet.Sentinel.AdminStatus retval = new SafeNet.Sentinel.AdminStatus();
+                SafeNet.Sentinel.AdminStatus retval;
                 string outputXML = "";
 
 
-                SafeNet.Sentinel.AdminApi aa = new SafeNet.Sentinel.AdminApi("localhost", 1947, "");
+                SafeNet.Sentinel.AdminApi adminApi = new SafeNet.Sentinel.AdminApi("localhost", 1947, "");
 
-                retval = aa.connect();
+                retval = adminApi.connect();
 
                 // An empty haspscope with an admin/config request for element "*" asks for every
                 // configuration element.
                 string scopeXML = "<?xml version=\"1.0\" encoding=\"UTF-8\" ?>" + "<haspscope/>";
                 string configXML = "<?xml version=\"1.0\" encoding=\"UTF-8\" ?>" + "<admin><config>  <element name=\"*\" /> </config></admin>";
 
-                retval = aa.adminGet(scopeXML, configXML, ref outputXML);
+                retval = adminApi.adminGet(scopeXML, configXML, ref outputXML);
 
                 if (retval != SafeNet.Sentinel.AdminStatus.StatusOk)
                 {
@@ -176,17 +176,17 @@ namespace Providers.HaspAPI
             string version = string.Empty;
             try
             {
-                SafeNet.Sentinel.AdminStatus retval = new SafeNet.Sentinel.AdminStatus();
+                SafeNet.Sentinel.AdminStatus retval;
                 string outputXML = "";
 
-                SafeNet.Sentinel.AdminApi aa = new SafeNet.Sentinel.AdminApi("localhost", 1947, "");
+                SafeNet.Sentinel.AdminApi adminApi = new SafeNet.Sentinel.AdminApi("localhost", 1947, "");
 
-                retval = aa.connect();
+                retval = adminApi.connect();
 
                 string scopeXML = "<?xml version=\"1.0\" encoding=\"UTF-8\" ?>" + "<haspscope/>";
                 string configXML = "<?xml version=\"1.0\" encoding=\"UTF-8\" ?>" + "<admin><license_manager>  <element name=\"*\" /> </license_manager></admin>";
 
-                retval = aa.adminGet(scopeXML, configXML, ref outputXML);
+                retval = adminApi.adminGet(scopeXML, configXML, ref outputXML);
 
                 if (retval != SafeNet.Sentinel.AdminStatus.StatusOk)
                 {

@@ -141,7 +141,7 @@ namespace Providers.HaspAPI
             try
             {
                 var entitlementResponse = await GetEntitlementDetailsAsync(entitlementId);
-                var rraobject = new
+                var activationRequest = new
                 {
                     RaiData = new
                     {
@@ -175,7 +175,7 @@ namespace Providers.HaspAPI
                 // BASIC Auth via eId :
                 IFlurlRequest urlEffective = url.WithBasicAuth("eId", entitlementId.Trim());
                 urlEffective.Settings.JsonSerializer = new DefaultJsonSerializer(options);
-                var response = await urlEffective.PostJsonAsync(rraobject, HttpCompletionOption.ResponseContentRead).ReceiveJson<ActivationsRoot>();
+                var response = await urlEffective.PostJsonAsync(activationRequest, HttpCompletionOption.ResponseContentRead).ReceiveJson<ActivationsRoot>();
                 // Only the first license key of the first activation is returned. An empty array
                 // throws, and the generic catch reports it.
                 res.Result = response.Activations.Activation[0].LicenseKeys.LicenseKey[0].Key;
